@@ -45,11 +45,11 @@ namespace TriangleTreeView
                 // e.Bounds spans the full row width, so the highlight covers more than the text.
                 if (e.Node.IsSelected)
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(SystemColors.Control), e.Bounds);
+                    e.Graphics.FillRectangle(SystemBrushes.Control, e.Bounds);
                 }
                 else
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                    e.Graphics.FillRectangle(Brushes.White, e.Bounds);
                 }
                 Font nodeFont = e.Node.NodeFont;
                 if (nodeFont == null)
@@ -58,6 +58,10 @@ namespace TriangleTreeView
                 }
                 // Text starts at the node's own bounds, right of the glyph and icon slots.
                 e.Graphics.DrawString(e.Node.Text, nodeFont, System.Drawing.Brushes.Black, (float)e.Node.Bounds.Left, (float)e.Node.Bounds.Top);
+                if (nodeFont != e.Node.NodeFont)
+                {
+                    nodeFont.Dispose();
+                }
 
                 if (this.ImageList == null)
                 {
