@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Drawing.Drawing2D;
 
 namespace TriangleTreeView
 {
@@ -57,7 +56,7 @@ namespace TriangleTreeView
                     nodeFont = new Font(this.Font, FontStyle.Regular);
                 }
                 // Text starts at the node's own bounds, right of the glyph and icon slots.
-                e.Graphics.DrawString(e.Node.Text, nodeFont, System.Drawing.Brushes.Black, (float)e.Node.Bounds.Left, (float)e.Node.Bounds.Top);
+                e.Graphics.DrawString(e.Node.Text, nodeFont, Brushes.Black, e.Node.Bounds.Left, e.Node.Bounds.Top);
                 if (nodeFont != e.Node.NodeFont)
                 {
                     nodeFont.Dispose();
