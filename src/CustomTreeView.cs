@@ -86,13 +86,10 @@ namespace TriangleTreeView
                         e.Graphics.DrawImage(ImageResource.白收缩, (int)(e.Node.Bounds.X - 38 * Scaling), e.Node.Bounds.Y + 4, ShrinkObjLineSize, ShrinkObjLineSize);
                     }
                   
-                    int iHeight = e.Node.Bounds.Height - 2;
-                   
-                    int iWidth = iHeight;
                     // Icons are always drawn at 21 x 21 pixels, unscaled and independent of row
                     // height.
-                    iHeight = 21;
-                    iWidth = 21;
+                    int iHeight = 21;
+                    int iWidth = 21;
                     // Icon choice is ImageKey if the list holds it, then ImageIndex above 0, then
                     // the first image; an empty list draws no icon.
                     if (e.Node.ImageKey != "")
